@@ -11,21 +11,23 @@ using Microsoft.CSharp;
 
 public sealed class ChokottoCS {
 	static MainForm _mf;
-	static System.Threading.Timer _openingTimer;
+	static Timer _openingTimer;
 	[STAThread]	public static void Main() {
 		_mf = new MainForm();
-		System.Threading.TimerCallback callback = new System.Threading.TimerCallback( opening );
 		// The form opens at opacity 0 (set in the MainForm constructor) and this timer makes it
 		// visible.
-		_openingTimer = new System.Threading.Timer( callback , null, 30 , 20);
+		_openingTimer = new Timer();
+		_openingTimer.Interval = 20;
+		_openingTimer.Tick += new EventHandler( opening );
+		_openingTimer.Start();
 		_mf.ShowDialog();
 	}
 	static double _opacity = 0.0;
 	/// <summary>
-	/// Runs on a thread-pool thread every 20 ms after a 30 ms delay. Opacity rises by 0.05 per
-	/// tick, so a full fade-in takes about 21 ticks, roughly 0.4 s.
+	/// Runs on the UI thread every 20 ms once the dialog's message loop runs. Opacity rises by 0.05
+	/// per tick, so a full fade-in takes about 21 ticks, roughly 0.4 s.
 	/// </summary>
-	public static void opening(object state) {
+	public static void opening(object sender, EventArgs e) {
 		if(!_mf.IsImmid) {
 			// The timer is disposed only after opacity passes 1.0; one more assignment still
 			// happens on this tick.
@@ -130,6 +132,7 @@ public sealed class MainForm : Form {
 		} finally {
 			configFileStream.Close();
 		}
+		_codePage.SavePages();
 		//Exe削除
 		string appExeName = ChokottoCSUtils.ToFullPathName("Test.exe");
 		if(File.Exists(appExeName)) File.Delete(appExeName);
@@ -220,6 +223,7 @@ public sealed class MainForm : Form {
 		}
 		process.WaitForExit();
 		_resultPage.AppendDisplayString(reader.ReadToEnd());
+		process.Dispose();
 	}
 }
 public sealed class CodeTabPage : TabPage {
@@ -326,10 +330,10 @@ public sealed class CodeTabPage : TabPage {
 
     }
     /// <summary>
-    /// Pages are saved in the finalizer; the page in view is written from the edit box because its
+    /// Called when the main form closes; the page in view is written from the edit box because its
     /// item may be stale.
     /// </summary>
-    ~CodeTabPage() {
+    public void SavePages() {
 		string val="";
 		//p1
 		ComboBoxItemData item = (ComboBoxItemData)_cmbbxPageSelect.Items[0];

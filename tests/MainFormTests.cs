@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -14,12 +15,7 @@ public class MainFormTests : IDisposable {
 
 	public MainFormTests() { RemoveProgramFiles(); }
 
-	public void Dispose() {
-		// ~CodeTabPage writes the pages, so let the finalizers run before the files go.
-		GC.Collect();
-		GC.WaitForPendingFinalizers();
-		RemoveProgramFiles();
-	}
+	public void Dispose() { RemoveProgramFiles(); }
 
 	static void RemoveProgramFiles() {
 		foreach(string name in ProgramFiles) File.Delete(ChokottoCSUtils.ToFullPathName(name));
@@ -54,6 +50,28 @@ public class MainFormTests : IDisposable {
 		Find<TextBox>(Page<CodeTabPage>(form), box => !box.Multiline).Text = appArg;
 		form.executeBtnClicked(null, EventArgs.Empty);
 		return Page<ResultTabPage>(form).GetDisplayString();
+	}
+
+	[Fact]
+	public void StartFadesTheWindowInOnTheUiThread() {
+		// Makes the window throw if the fade-in touches it from another thread.
+		Control.CheckForIllegalCrossThreadCalls = true;
+		try {
+			Thread ui = new Thread(ChokottoCS.Main);
+			ui.IsBackground = true;
+			ui.SetApartmentState(ApartmentState.STA);
+			ui.Start();
+			MainForm form = null;
+			for(int tick = 0; tick < 500 && (form == null || form.Opacity < 1.0); tick++) {
+				Thread.Sleep(20);
+				form = Application.OpenForms.OfType<MainForm>().FirstOrDefault();
+			}
+			Assert.True(form.Opacity >= 1.0);
+			form.Invoke(new MethodInvoker(form.Close));
+			Assert.True(ui.Join(5000));
+		} finally {
+			Control.CheckForIllegalCrossThreadCalls = false;
+		}
 	}
 
 	[Fact]
@@ -111,8 +129,9 @@ public class MainFormTests : IDisposable {
 	}
 
 	[Fact]
-	public void ClosingSavesTheSettingsForTheNextStartAndDeletesTestExe() {
+	public void ClosingSavesTheSettingsAndPagesForTheNextStartAndDeletesTestExe() {
 		MainForm form = new MainForm();
+		Editor(form).Text = "edited page";
 		ConfigTabPage config = Page<ConfigTabPage>(form);
 		Find<TextBox>(config, box => box.Multiline && !box.ReadOnly).Text = "using System;\r\nusing System.Text;";
 		Find<CheckBox>(config, box => true).Checked = true;
@@ -122,6 +141,7 @@ public class MainFormTests : IDisposable {
 		form.WhenDisposed(form, new CancelEventArgs());
 		Assert.False(File.Exists(ChokottoCSUtils.ToFullPathName("Test.exe")));
 		MainForm next = new MainForm();
+		Assert.Equal("edited page", Page<CodeTabPage>(next).GetCurrentPage());
 		ConfigData loaded = Page<ConfigTabPage>(next).CreateConfigData();
 		Assert.Equal(config.NameSpaces, loaded.NameSpaces);
 		Assert.True(next.IsImmid);
