@@ -53,10 +53,10 @@ public sealed class MainForm : Form {
 	public MainForm() {
 		Assembly myAssembly = Assembly.GetExecutingAssembly();
 		FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
-		Icon	icon = new Icon(myAssembly.GetManifestResourceStream("kero.ico"));
+		Icon	icon = new Icon(myAssembly.GetManifestResourceStream(ChokottoCSUtils.THIS_APP_ICON_NAME));
 		Icon = icon;
-		Text = String.Format("{0}","Chokotto C#");
-		Size= new Size(400,465);
+		Text = ChokottoCSUtils.THIS_APP_NAME;
+		Size= new Size(ChokottoCSUtils.FORM_WIDTH,ChokottoCSUtils.FORM_HEIGHT);
 		Opacity = 0.0;
 		MaximizeBox = false;
 		Closing += new CancelEventHandler(WhenDisposed);
@@ -66,11 +66,11 @@ public sealed class MainForm : Form {
 	void SetForms() {
 		//Tab Control
 		_tabControl = new TabControl();
-		_tabControl.Size = new Size(380,400);
+		_tabControl.Size = new Size(ChokottoCSUtils.TAB_WIDTH,ChokottoCSUtils.TAB_HEIGHT);
 		_tabControl.Location = new Point(5,5);
 		_codePage	= new CodeTabPage();
 		_resultPage	= new ResultTabPage();
-		string filePath = ChokottoCSUtils.ToFullPathName("ConfigFile.dat");
+		string filePath = ChokottoCSUtils.ToFullPathName(ChokottoCSUtils.CONFIG_FILE_NAME);
 		if(File.Exists(filePath)) {
 			// The file is read in the same order WhenDisposed writes it: template string,
 			// immediate flag, namespaces string, a count, then that many reference strings.
@@ -109,7 +109,7 @@ public sealed class MainForm : Form {
 	}
 	public void WhenDisposed(object sender, System.ComponentModel.CancelEventArgs e) {
 		//Configをバイナリに保存しておく
-		string filePath = ChokottoCSUtils.ToFullPathName("ConfigFile.dat");
+		string filePath = ChokottoCSUtils.ToFullPathName(ChokottoCSUtils.CONFIG_FILE_NAME);
 		// FileMode.Create truncates any earlier file, so a failed write below leaves a partial
 		// file; the loader then falls back to defaults on the next start.
 		FileStream configFileStream = new FileStream(filePath, FileMode.Create);
@@ -134,7 +134,7 @@ public sealed class MainForm : Form {
 		}
 		_codePage.SavePages();
 		//Exe削除
-		string appExeName = ChokottoCSUtils.ToFullPathName("Test.exe");
+		string appExeName = ChokottoCSUtils.ToFullPathName(ChokottoCSUtils.COMPILED_OBJECT_NAME);
 		if(File.Exists(appExeName)) File.Delete(appExeName);
 		//終了間際
 		if(!IsImmid) {
@@ -167,7 +167,7 @@ public sealed class MainForm : Form {
 		CompilerParameters	cp = new CompilerParameters();
 		// Every compile overwrites the same Test.exe, so only one test program can exist at a
 		// time.
-		string outputAppName = ChokottoCSUtils.ToFullPathName("Test.exe");
+		string outputAppName = ChokottoCSUtils.ToFullPathName(ChokottoCSUtils.COMPILED_OBJECT_NAME);
 		cp.OutputAssembly = outputAppName;
 		cp.GenerateExecutable = true;
 		// Names come straight from the Config list; a name the compiler cannot resolve shows up as
@@ -187,8 +187,8 @@ public sealed class MainForm : Form {
 		if(pageCode.Trim().Length == 0) {
 			code = "";
 		} else {
-			code = code.Replace("#NAME_SPACE#",_configPage.NameSpaces);
-			code = code.Replace("#TEST_CODE#",pageCode);
+			code = code.Replace(ChokottoCSUtils.REPLACE_TAG_NAME_SPACE,_configPage.NameSpaces);
+			code = code.Replace(ChokottoCSUtils.REPLACE_TAG_RUN_CODE,pageCode);
 		}
 		return code;
 	}
@@ -207,7 +207,7 @@ public sealed class MainForm : Form {
 	void runObject( CompilerResults argResults ) {
 		Process	process = new Process();
 		process.StartInfo.RedirectStandardOutput = true;
-		string	appExeName = ChokottoCSUtils.ToFullPathName("Test.exe");
+		string	appExeName = ChokottoCSUtils.ToFullPathName(ChokottoCSUtils.COMPILED_OBJECT_NAME);
 		process.StartInfo.FileName = appExeName;
 		// The App Arg text is passed as one raw command line, so spaces split it into separate
 		// args entries.
@@ -264,7 +264,7 @@ public sealed class CodeTabPage : TabPage {
 		Controls.Add(appArgLabel);
 		_appArg = new TextBox();
 		_appArg.Location = new Point(appArgLabel.Right, _cmbbxPageSelect.Bottom + 5);
-		_appArg.Size = new Size( 370-appArgLabel.Width, _appArg.PreferredHeight );
+		_appArg.Size = new Size( ChokottoCSUtils.TEXT_WIDTH-appArgLabel.Width, _appArg.PreferredHeight );
 		_appArg.TabIndex = 2;
 		Controls.Add(_appArg);
 		Label		codeLabel = new Label();
@@ -274,7 +274,7 @@ public sealed class CodeTabPage : TabPage {
 		codeLabel.TextAlign = ContentAlignment.BottomCenter;
 		Controls.Add(codeLabel);
 		_editCode = new TextBox();
-		_editCode.Size = new Size(370,280);
+		_editCode.Size = new Size(ChokottoCSUtils.TEXT_WIDTH,280);
 		_editCode.Location = new Point(0,codeLabel.Bottom + 2);
 		_editCode.Multiline = true;
 		_editCode.AcceptsReturn = true;
@@ -293,15 +293,15 @@ public sealed class CodeTabPage : TabPage {
 	/// </summary>
 	void initDatas() {
 		ComboBoxItemData item = (ComboBoxItemData)_cmbbxPageSelect.Items[0];
-		item.SetValue( ChokottoCSUtils.ReadAllStringFromFile( ChokottoCSUtils.ToFullPathName("p1.txt") ) );
+		item.SetValue( ChokottoCSUtils.ReadAllStringFromFile( ChokottoCSUtils.ToFullPathName(ChokottoCSUtils.PAGE_1_FILE) ) );
 		item = (ComboBoxItemData)_cmbbxPageSelect.Items[1];
-		item.SetValue( ChokottoCSUtils.ReadAllStringFromFile( ChokottoCSUtils.ToFullPathName("p2.txt")) );
+		item.SetValue( ChokottoCSUtils.ReadAllStringFromFile( ChokottoCSUtils.ToFullPathName(ChokottoCSUtils.PAGE_2_FILE)) );
 		item = (ComboBoxItemData)_cmbbxPageSelect.Items[2];
-		item.SetValue( ChokottoCSUtils.ReadAllStringFromFile( ChokottoCSUtils.ToFullPathName("p3.txt")) );
+		item.SetValue( ChokottoCSUtils.ReadAllStringFromFile( ChokottoCSUtils.ToFullPathName(ChokottoCSUtils.PAGE_3_FILE)) );
 		item = (ComboBoxItemData)_cmbbxPageSelect.Items[3];
-		item.SetValue( ChokottoCSUtils.ReadAllStringFromFile( ChokottoCSUtils.ToFullPathName("p4.txt")) );
+		item.SetValue( ChokottoCSUtils.ReadAllStringFromFile( ChokottoCSUtils.ToFullPathName(ChokottoCSUtils.PAGE_4_FILE)) );
 		item = (ComboBoxItemData)_cmbbxPageSelect.Items[4];
-		item.SetValue( ChokottoCSUtils.ReadAllStringFromFile( ChokottoCSUtils.ToFullPathName("p5.txt")) );
+		item.SetValue( ChokottoCSUtils.ReadAllStringFromFile( ChokottoCSUtils.ToFullPathName(ChokottoCSUtils.PAGE_5_FILE)) );
 	}
 	/// <summary>
 	/// The text of the page being left is saved into its item before the new index is taken; doing
@@ -339,27 +339,27 @@ public sealed class CodeTabPage : TabPage {
 		ComboBoxItemData item = (ComboBoxItemData)_cmbbxPageSelect.Items[0];
 		val = item.GetValue() ;
 		if(_selectedPage == 0) val = _editCode.Text ;
-		ChokottoCSUtils.WriteAllStringToFile( ChokottoCSUtils.ToFullPathName("p1.txt") ,val );
+		ChokottoCSUtils.WriteAllStringToFile( ChokottoCSUtils.ToFullPathName(ChokottoCSUtils.PAGE_1_FILE) ,val );
 		//p2
 		item = (ComboBoxItemData)_cmbbxPageSelect.Items[1];
 		val = item.GetValue() ;
 		if(_selectedPage == 1) val = _editCode.Text ;
-		ChokottoCSUtils.WriteAllStringToFile( ChokottoCSUtils.ToFullPathName("p2.txt") ,val );
+		ChokottoCSUtils.WriteAllStringToFile( ChokottoCSUtils.ToFullPathName(ChokottoCSUtils.PAGE_2_FILE) ,val );
 		//p3
 		item = (ComboBoxItemData)_cmbbxPageSelect.Items[2];
 		val = item.GetValue() ;
 		if(_selectedPage == 2) val = _editCode.Text ;
-		ChokottoCSUtils.WriteAllStringToFile( ChokottoCSUtils.ToFullPathName("p3.txt") ,val );
+		ChokottoCSUtils.WriteAllStringToFile( ChokottoCSUtils.ToFullPathName(ChokottoCSUtils.PAGE_3_FILE) ,val );
 		//p4
 		item = (ComboBoxItemData)_cmbbxPageSelect.Items[3];
 		val = item.GetValue() ;
 		if(_selectedPage == 3) val = _editCode.Text ;
-		ChokottoCSUtils.WriteAllStringToFile( ChokottoCSUtils.ToFullPathName("p4.txt") ,val );
+		ChokottoCSUtils.WriteAllStringToFile( ChokottoCSUtils.ToFullPathName(ChokottoCSUtils.PAGE_4_FILE) ,val );
 		//p5
 		item = (ComboBoxItemData)_cmbbxPageSelect.Items[4];
 		val = item.GetValue() ;
 		if(_selectedPage == 4) val = _editCode.Text ;
-		ChokottoCSUtils.WriteAllStringToFile( ChokottoCSUtils.ToFullPathName("p5.txt") ,val );
+		ChokottoCSUtils.WriteAllStringToFile( ChokottoCSUtils.ToFullPathName(ChokottoCSUtils.PAGE_5_FILE) ,val );
 	}
 	public void btnClicked(object sender, EventArgs e) {
 		if(sender == _btnClear) {
@@ -372,7 +372,7 @@ public sealed class ResultTabPage : TabPage {
 	public ResultTabPage() {
 		Text = "Result";
 		_result = new TextBox();
-		_result.Size = new Size(370,377);
+		_result.Size = new Size(ChokottoCSUtils.TEXT_WIDTH,377);
 		_result.Location = new Point(0,0);
 		_result.Multiline = true;
 		_result.ScrollBars = ScrollBars.Vertical;
@@ -499,7 +499,7 @@ public sealed class ConfigTabPage : TabPage {
 		grpRefLib.Controls.Add(_btnAddRefLibToDefault);
 		grpConfig.Controls.Add(grpRefLib);
 		Assembly myAssembly = Assembly.GetExecutingAssembly();
-		Icon	icon = new Icon(myAssembly.GetManifestResourceStream("kero.ico"));
+		Icon	icon = new Icon(myAssembly.GetManifestResourceStream(ChokottoCSUtils.THIS_APP_ICON_NAME));
 		Bitmap	bitmap = icon.ToBitmap();
 		_btnHello = new Button();
 		_btnHello.FlatStyle = FlatStyle.Popup;
@@ -510,7 +510,7 @@ public sealed class ConfigTabPage : TabPage {
 		grpConfig.Controls.Add(_btnHello);
 		Controls.Add(grpConfig);
 		_txtbxTemplateCode = new TextBox();
-		_txtbxTemplateCode.Size = new Size(370,70);
+		_txtbxTemplateCode.Size = new Size(ChokottoCSUtils.TEXT_WIDTH,70);
 		_txtbxTemplateCode.Location = new Point(0,100);
 		_txtbxTemplateCode.Multiline = true;
 		_txtbxTemplateCode.AcceptsReturn = true;

@@ -27,7 +27,7 @@ public class VersionForm : Form {
 		// embedded, the stream is null and the Icon constructor throws, so the form cannot open.
 		Assembly myasm = System.Reflection.Assembly.GetExecutingAssembly();
 
-		System.IO.Stream strm =  myasm.GetManifestResourceStream( "kero.ico" );
+		System.IO.Stream strm =  myasm.GetManifestResourceStream( ChokottoCSUtils.THIS_APP_ICON_NAME );
 		Icon ic = new Icon(strm);
 
 		Text = "Hello";
@@ -36,9 +36,7 @@ public class VersionForm : Form {
 		MaximizeBox 	= false;
 		MinimizeBox 	= false;
 		Size 		= new Size( 320, 125 );
-		// These literals match THIS_APP_NAME and APP_VERSION in ChokottoCSUtils but are not read
-		// from them, so a change there must be repeated here.
-		String ver = String.Format( "say hello ! from {0}  {1}", "Chokotto C#", "ver1.0" );
+		String ver = String.Format( "say hello ! from {0}  {1}", ChokottoCSUtils.THIS_APP_NAME, ChokottoCSUtils.APP_VERSION );
 
 		// アプリ名を表示するラベルを指定
 		_lblApp = new Label();
@@ -69,7 +67,7 @@ public class VersionForm : Form {
 		// ラベルの表示位置指定
 		_lblMaker.Location = new Point(_pb.Right + 10, _pb.Top + 3);
 		// Author名を表示
-		_lblMaker.Text = String.Format( "by {0}    ", "Taro Sample" );
+		_lblMaker.Text = String.Format( "by {0}    ", ChokottoCSUtils.MY_NAME );
 		// ラベルのサイズ指定
 		_lblMaker.Size = new Size(_lblMaker.PreferredWidth, _lblMaker.PreferredHeight);
 		Controls.Add(_lblMaker);
@@ -80,7 +78,7 @@ public class VersionForm : Form {
 		// Only the width is set; the height keeps the button's default height.
 		_btnMail.Size	= new Size(130, _btnMail.Height);
 		// メールアドレス名を表示
-		_btnMail.Text = "author@mail.example";
+		_btnMail.Text = ChokottoCSUtils.MY_MAIL_ADDR;
 		_btnMail.FlatStyle = FlatStyle.Flat;
 		_btnMail.Click += new System.EventHandler(this.ButtonClick);
 		Controls.Add(_btnMail);
@@ -91,7 +89,7 @@ public class VersionForm : Form {
 		// ラベルの表示位置指定
 		_lblIcon.Location = new Point(_lblMaker.Left, _btnMail.Bottom + 3);
 		// アイコン製作者名を表示
-		_lblIcon.Text = String.Format( "Icon by {0}", "iconmaker" );
+		_lblIcon.Text = String.Format( "Icon by {0}", ChokottoCSUtils.ICON_CREATOR );
 		// ラベルのサイズ指定
 		_lblIcon.Size = new Size(_lblIcon.PreferredWidth, _lblIcon.PreferredHeight + 3);
 		Controls.Add(_lblIcon);
@@ -120,9 +118,8 @@ public class VersionForm : Form {
 	//ボタン操作のイベントハンドラ
 	public void ButtonClick(Object sender, EventArgs e) {
 		if( sender == _btnMail ) {
-			// A mailto link is opened with the system's default mail handler; the address is
-			// repeated here rather than taken from MY_MAIL_ADDR.
-			Process.Start( String.Format( "mailto:{0}", "author@mail.example" ) );
+			// A mailto link is opened with the system's default mail handler.
+			Process.Start( String.Format( "mailto:{0}", ChokottoCSUtils.MY_MAIL_ADDR ) );
 		} else if(sender == _btnOK) {
 			Close();
 		}
