@@ -28,7 +28,7 @@ public sealed class ChokottoCS {
 	/// per tick, so a full fade-in takes about 21 ticks, roughly 0.4 s.
 	/// </summary>
 	public static void opening(object sender, EventArgs e) {
-		if(!_mf.IsImmid) {
+		if(!_mf.IsImmed) {
 			// The timer is disposed only after opacity passes 1.0; one more assignment still
 			// happens on this tick.
 			if(_opacity > 1.0) _openingTimer.Dispose();
@@ -47,7 +47,7 @@ public sealed class MainForm : Form {
 	ResultTabPage	_resultPage;
 	ConfigTabPage	_configPage;
 	Button			_btnExecute;
-	public bool IsImmid {
+	public bool IsImmed {
 		get { return _configPage.IsImmed; }
 	}
 	public MainForm() {
@@ -59,7 +59,7 @@ public sealed class MainForm : Form {
 		Size= new Size(ChokottoCSUtils.FORM_WIDTH,ChokottoCSUtils.FORM_HEIGHT);
 		Opacity = 0.0;
 		MaximizeBox = false;
-		Closing += new CancelEventHandler(WhenDisposed);
+		Closing += new CancelEventHandler(WhenClosing);
 		SetForms();
         _codePage.EditFocus();
 	}
@@ -72,7 +72,7 @@ public sealed class MainForm : Form {
 		_resultPage	= new ResultTabPage();
 		string filePath = ChokottoCSUtils.ToFullPathName(ChokottoCSUtils.CONFIG_FILE_NAME);
 		if(File.Exists(filePath)) {
-			// The file is read in the same order WhenDisposed writes it: template string,
+			// The file is read in the same order WhenClosing writes it: template string,
 			// immediate flag, namespaces string, a count, then that many reference strings.
 			// Changing either side alone breaks loading.
 			FileStream configFileStream = new FileStream(filePath, FileMode.Open);
@@ -107,7 +107,7 @@ public sealed class MainForm : Form {
 		_btnExecute.Click += new EventHandler(executeBtnClicked);
 		Controls.Add(_btnExecute);
 	}
-	public void WhenDisposed(object sender, System.ComponentModel.CancelEventArgs e) {
+	public void WhenClosing(object sender, System.ComponentModel.CancelEventArgs e) {
 		//Configをバイナリに保存しておく
 		string filePath = ChokottoCSUtils.ToFullPathName(ChokottoCSUtils.CONFIG_FILE_NAME);
 		// FileMode.Create truncates any earlier file, so a failed write below leaves a partial
@@ -137,7 +137,7 @@ public sealed class MainForm : Form {
 		string appExeName = ChokottoCSUtils.ToFullPathName(ChokottoCSUtils.COMPILED_OBJECT_NAME);
 		if(File.Exists(appExeName)) File.Delete(appExeName);
 		//終了間際
-		if(!IsImmid) {
+		if(!IsImmed) {
 			while(Opacity > 0.0) {
 				System.Threading.Thread.Sleep(20);
 				Opacity -= 0.05;

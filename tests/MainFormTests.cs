@@ -138,13 +138,13 @@ public class MainFormTests : IDisposable {
 		Find<TextBox>(config, box => !box.Multiline).Text = "Extra.dll";
 		config.btnClicked(ButtonOf(config, "Add"), EventArgs.Empty);
 		File.WriteAllText(ChokottoCSUtils.ToFullPathName("Test.exe"), "");
-		form.WhenDisposed(form, new CancelEventArgs());
+		form.WhenClosing(form, new CancelEventArgs());
 		Assert.False(File.Exists(ChokottoCSUtils.ToFullPathName("Test.exe")));
 		MainForm next = new MainForm();
 		Assert.Equal("edited page", Page<CodeTabPage>(next).GetCurrentPage());
 		ConfigData loaded = Page<ConfigTabPage>(next).CreateConfigData();
 		Assert.Equal(config.NameSpaces, loaded.NameSpaces);
-		Assert.True(next.IsImmid);
+		Assert.True(next.IsImmed);
 		Assert.Equal(config.ReferenceLibs, loaded.ReferenceLibs);
 	}
 
@@ -155,7 +155,7 @@ public class MainFormTests : IDisposable {
 		MainForm form = new MainForm();
 		ConfigData loaded = Page<ConfigTabPage>(form).CreateConfigData();
 		Assert.Equal(defaults.NameSpaces, loaded.NameSpaces);
-		Assert.False(form.IsImmid);
+		Assert.False(form.IsImmed);
 		Assert.Equal(defaults.ReferenceLibs, loaded.ReferenceLibs);
 	}
 
