@@ -139,8 +139,7 @@ public static String ReadAllStringFromFile(String argFileName){
 		// A missing file gives an empty string; other IO errors are not caught and reach the
 		// caller.
 		if(ret == null || ret.Length == 0) ret = "";
-	} catch (System.IO.FileNotFoundException ex) {
-		String msg = ex.ToString();
+	} catch (System.IO.FileNotFoundException) {
 		ret = "";
 	} finally {
 		if(sr != null) sr.Close();

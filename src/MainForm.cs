@@ -180,7 +180,7 @@ public sealed class MainForm : Form {
 	/// an absent placeholder is left out silently.
 	/// </summary>
 	string createCompileCode() {
-		string	code = string.Copy(_configPage.CodeTemplate);
+		string	code = _configPage.CodeTemplate;
 		string	pageCode = _codePage.GetCurrentPage();
 		// A page that is empty or only whitespace yields an empty string, which executeBtnClicked
 		// reports as nothing to run.
